@@ -67,11 +67,12 @@ namespace Renvivik.Rtf.Converters
 				using (var ms = new MemoryStream())
 				{
 					// Encoding.Default is the system ANSI code page. The RTF text is turned back
-					// into bytes with it so the interpreter can read it as a stream.
+					// into bytes with it, and read back with it, so the interpreter can read it
+					// as a stream.
 					byte[] rtfBytes = Encoding.Default.GetBytes(rtfString);
 					ms.Write(rtfBytes, 0, rtfBytes.Length);
 					ms.Seek(0, SeekOrigin.Begin);
-					using (var sr = new StreamReader(ms))
+					using (var sr = new StreamReader(ms, Encoding.Default))
 					{
 						string strGraphicsExportPath = strImageFileName + RtfVisualImageAdapter.DefaultFileNamePattern;
 						var imageAdapter = new RtfVisualImageAdapter(strGraphicsExportPath, ImageFormat.Jpeg);
@@ -139,6 +140,7 @@ namespace Renvivik.Rtf.Converters
 					MessageBoxResult result = MessageBox.Show(sb.ToString(), "Confirm File Overwrite", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
 					if (result == MessageBoxResult.No)
 					{
+						btnConvert.IsEnabled = true;
 						return false;
 					}
 					// The old working folder is deleted entirely so that leftover images from an
@@ -159,6 +161,7 @@ namespace Renvivik.Rtf.Converters
 					MessageBoxResult result = MessageBox.Show(sb.ToString(), "Confirm File Overwrite", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
 					if (result == MessageBoxResult.No)
 					{
+						btnConvert.IsEnabled = true;
 						return false;
 					}
 					// The zip is later opened with FileMode.CreateNew, which fails if the file
@@ -283,6 +286,7 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
+							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -295,6 +299,7 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
+							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -307,6 +312,7 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
+							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -401,6 +407,7 @@ namespace Renvivik.Rtf.Converters
 							recordChanged = true;
 							if (_StopConversion)
 							{
+								btnConvert.IsEnabled = true;
 								return false;
 							}
 						}
@@ -496,7 +503,7 @@ namespace Renvivik.Rtf.Converters
 			Cursor priorCursor = Mouse.OverrideCursor;
 			if (Mouse.OverrideCursor != Cursors.Wait)
 			{
-				Mouse.SetCursor(Cursors.Wait);
+				Mouse.OverrideCursor = Cursors.Wait;
 				Mouse.UpdateCursor();
 			}
 			btnConvert.IsEnabled = false;
@@ -540,7 +547,7 @@ namespace Renvivik.Rtf.Converters
 			prgConversion.Value = 0;
 			if (Mouse.OverrideCursor != priorCursor)
 			{
-				Mouse.SetCursor(priorCursor);
+				Mouse.OverrideCursor = priorCursor;
 				Mouse.UpdateCursor();
 			}
 		}

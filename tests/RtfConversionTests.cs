@@ -28,7 +28,7 @@ namespace Renvivik.Rtf.Converters.Tests
 		private string ConvertTheWindowsWay(string rtfString)
 		{
 			using (var ms = new MemoryStream(Encoding.Default.GetBytes(rtfString)))
-			using (var sr = new StreamReader(ms))
+			using (var sr = new StreamReader(ms, Encoding.Default))
 			{
 				var imageAdapter = new RtfVisualImageAdapter("img0007-" + RtfVisualImageAdapter.DefaultFileNamePattern, ImageFormat.Jpeg);
 				var settings = new RtfImageConvertSettings(imageAdapter);
