@@ -190,7 +190,7 @@ namespace Renvivik.Rtf.Converters
 				sb.AppendLine("Error details:");
 				sb.Append(exception.Message);
 
-				MessageBoxResult result = MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
 				btnConvert.IsEnabled = true;
 				return false;
 			}
@@ -203,10 +203,9 @@ namespace Renvivik.Rtf.Converters
 			//Obtain the informational version attribute to uniquely identify the converter.
 			//Windows systems will display the FileVersion number which needn't be unique.
 			var myAssembly = Assembly.GetExecutingAssembly();
-			// This cast will throw if the assembly has no informational version attribute. That
-			// exception is caught by the caller's handler and reported as a copy error.
-			var myAttributes = Attribute.GetCustomAttribute(myAssembly, typeof(AssemblyInformationalVersionAttribute));
-			var myVersionAttribute = (AssemblyInformationalVersionAttribute)myAttributes;
+			// Reading the version throws if the assembly has no informational version attribute.
+			// That exception is caught by the caller's handler and reported as a copy error.
+			var myVersionAttribute = (AssemblyInformationalVersionAttribute)Attribute.GetCustomAttribute(myAssembly, typeof(AssemblyInformationalVersionAttribute));
 			string converterVers = myVersionAttribute.InformationalVersion;
 
 			StringBuilder sb = new StringBuilder("");
@@ -335,7 +334,7 @@ namespace Renvivik.Rtf.Converters
 					// Progress is rows done over total, times 100, to match the bar's 0 to 100
 					// range: 3 of 12 rows gives 25. The row count is never zero inside this loop,
 					// because an empty table never enters it.
-					prgConversion.Value = ((((double)++iCount) / ((double)ds.Tables[0].Rows.Count)) * 100);
+					prgConversion.Value = (double)++iCount / ds.Tables[0].Rows.Count * 100;
 					// Pumping the dispatcher here lets the progress bar and label redraw during
 					// the long loop on the UI thread.
 					DoEvents();
@@ -424,7 +423,7 @@ namespace Renvivik.Rtf.Converters
 						dr.RejectChanges();
 					}
 
-					prgConversion.Value = ((((double)++iCount) / ((double)ds2.Tables[0].Rows.Count)) * 100);
+					prgConversion.Value = (double)++iCount / ds2.Tables[0].Rows.Count * 100;
 					DoEvents();
 				}
 				da2.Update(ds2);
@@ -441,7 +440,7 @@ namespace Renvivik.Rtf.Converters
 				sb.AppendLine("Error details:");
 				sb.Append(exception.Message);
 
-				MessageBoxResult result = MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
 				btnConvert.IsEnabled = true;
 				return false;
 			}
@@ -492,7 +491,7 @@ namespace Renvivik.Rtf.Converters
 				sb.AppendLine("Error details:");
 				sb.Append(exception.Message);
 
-				MessageBoxResult result = MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
+				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
 				btnConvert.IsEnabled = true;
 				return false;
 			}
@@ -541,7 +540,7 @@ namespace Renvivik.Rtf.Converters
 					sb.AppendLine("Error details:");
 					sb.Append(exception.Message);
 
-					MessageBoxResult result = MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+					MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				}
 			}
 			prgConversion.Value = 0;
@@ -566,7 +565,7 @@ namespace Renvivik.Rtf.Converters
 			dlg.Filter = "tol files (*.tol)|*.tol|All files (*.*)|*.*";
 			dlg.Multiselect = false;
 			dlg.Title = "Select Test File";
-			if (dlg.ShowDialog().GetValueOrDefault() == true)
+			if (dlg.ShowDialog() == true)
 			{
 				_PtolFileToConvert = dlg.FileName;
 				txtTolFile.Text = _PtolFileToConvert;
