@@ -123,7 +123,7 @@ namespace Renvivik.Rtf.Converters
 		{
 			try
 			{
-				string entirePath = System.IO.Path.GetDirectoryName(_PtolFileToConvert);
+				string sourceFolder = System.IO.Path.GetDirectoryName(_PtolFileToConvert);
 				string extension = System.IO.Path.GetExtension(_PtolFileToConvert);
 				string filename = System.IO.Path.GetFileNameWithoutExtension(_PtolFileToConvert);
 				string appDataFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData, System.Environment.SpecialFolderOption.Create);
@@ -150,7 +150,7 @@ namespace Renvivik.Rtf.Converters
 				System.IO.Directory.CreateDirectory(_AppDataPath);
 
 				_ConvertedPtolFile = System.IO.Path.Combine(_AppDataPath, filename + "_Web" + extension);
-				_ZipFile = System.IO.Path.Combine(entirePath, filename + ".zip");
+				_ZipFile = System.IO.Path.Combine(sourceFolder, filename + ".zip");
 				if (System.IO.File.Exists(_ZipFile))
 				{
 					var sb = new StringBuilder("");
@@ -198,7 +198,7 @@ namespace Renvivik.Rtf.Converters
 
 		private void CreateVersionFile()
 		{
-			string tempfile = System.IO.Path.Combine(_AppDataPath, "Converter.version");
+			string versionFile = System.IO.Path.Combine(_AppDataPath, "Converter.version");
 
 			//Obtain the informational version attribute to uniquely identify the converter.
 			//Windows systems will display the FileVersion number which needn't be unique.
@@ -219,7 +219,7 @@ namespace Renvivik.Rtf.Converters
 			sb.AppendLine("\" />");
 			sb.AppendLine("</Version>");
 
-			using (System.IO.StreamWriter writer = new StreamWriter(tempfile))
+			using (System.IO.StreamWriter writer = new StreamWriter(versionFile))
 			{
 				writer.Write(sb.ToString());
 			}
