@@ -140,7 +140,6 @@ namespace Renvivik.Rtf.Converters
 					MessageBoxResult result = MessageBox.Show(sb.ToString(), "Confirm File Overwrite", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
 					if (result == MessageBoxResult.No)
 					{
-						btnConvert.IsEnabled = true;
 						return false;
 					}
 					// The old working folder is deleted entirely so that leftover images from an
@@ -161,7 +160,6 @@ namespace Renvivik.Rtf.Converters
 					MessageBoxResult result = MessageBox.Show(sb.ToString(), "Confirm File Overwrite", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes);
 					if (result == MessageBoxResult.No)
 					{
-						btnConvert.IsEnabled = true;
 						return false;
 					}
 					// The zip is later opened with FileMode.CreateNew, which fails if the file
@@ -191,7 +189,6 @@ namespace Renvivik.Rtf.Converters
 				sb.Append(exception.Message);
 
 				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
-				btnConvert.IsEnabled = true;
 				return false;
 			}
 		}
@@ -285,7 +282,6 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
-							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -298,7 +294,6 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
-							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -311,7 +306,6 @@ namespace Renvivik.Rtf.Converters
 						recordChanged = true;
 						if (_StopConversion)
 						{
-							btnConvert.IsEnabled = true;
 							return false;
 						}
 					}
@@ -406,7 +400,6 @@ namespace Renvivik.Rtf.Converters
 							recordChanged = true;
 							if (_StopConversion)
 							{
-								btnConvert.IsEnabled = true;
 								return false;
 							}
 						}
@@ -441,7 +434,6 @@ namespace Renvivik.Rtf.Converters
 				sb.Append(exception.Message);
 
 				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
-				btnConvert.IsEnabled = true;
 				return false;
 			}
 			finally
@@ -492,7 +484,6 @@ namespace Renvivik.Rtf.Converters
 				sb.Append(exception.Message);
 
 				MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Error);
-				btnConvert.IsEnabled = true;
 				return false;
 			}
 		}
@@ -542,6 +533,11 @@ namespace Renvivik.Rtf.Converters
 
 					MessageBox.Show(this, sb.ToString(), this.Title, MessageBoxButton.OK, MessageBoxImage.Exclamation);
 				}
+			}
+			else
+			{
+				// A failed, declined or cancelled step leaves the button ready to try again.
+				btnConvert.IsEnabled = true;
 			}
 			prgConversion.Value = 0;
 			if (Mouse.OverrideCursor != priorCursor)
